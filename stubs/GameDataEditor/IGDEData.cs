@@ -1,0 +1,18 @@
+// Stand-in for Game Data Editor: base class of the generated record classes.
+using System.Collections.Generic;
+
+namespace GameDataEditor
+{
+    public abstract class IGDEData
+    {
+        protected string _key;
+
+        public string Key
+        {
+            get { return _key; }
+        }
+
+        public abstract void LoadFromDict(string dataKey, Dictionary<string, object> dict);
+        public abstract void LoadFromSavedData(string dataKey);
+    }
+}
