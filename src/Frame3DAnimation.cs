@@ -74,9 +74,11 @@ public class Frame3DAnimation : MonoBehaviour {
                     CurrentFrame = 0;
                 }
             }
-            else if (dir == -1 && CurrentFrame == 0)
+            else if (dir == -1 && CurrentFrame < 0)
             {
-                // At 0 it just turns around, so frame 0 is also shown twice at the bottom.
+                // Below 0 it steps back to frame 0 and turns around, so frame 0 is also shown
+                // twice at the bottom.
+                CurrentFrame = 0;
                 dir = 1;
             }
 
