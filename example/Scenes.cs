@@ -36,6 +36,7 @@ static class Scenes
         GameObject go = new GameObject(name);
         go.tag = tag;
         go.transform.SetParent(parent);
+        go.transform.localPosition = Vector3.zero;
         go.SetActive(active);
         return go;
     }
@@ -44,6 +45,7 @@ static class Scenes
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent == null ? null : parent.transform);
+        go.transform.localPosition = Vector3.zero;
         go.SetActive(active);
         return go;
     }
