@@ -482,7 +482,7 @@ public class UIManager : MonoBehaviour {
                     AdFreeSec.rectTransform.parent.gameObject.SetActive(true);    
                     // Remaining seconds use integer division. For example, with a 300000 term and
                     // 125400 ms elapsed, 300 - 125 = 175.
-                    AdFreeSec.text = languageManager.GetTextValue("ADFreeSec") + ((adTerm/(1000)) - ((CurrentTimeMillis() - DataUtil.GetAdViewTime()) / 1000)).ToString() + " SEC";
+                    AdFreeSec.text = languageManager.GetTextValue("ADFreeSec") + " " + ((adTerm/(1000)) - ((CurrentTimeMillis() - DataUtil.GetAdViewTime()) / 1000)).ToString() + " SEC";
                 }
             }
         }

@@ -10,6 +10,9 @@ static class TestHost
 {
     private static string root;
 
+    /// <summary>What the game printed since the last Fresh().</summary>
+    public static StringWriter Log;
+
     /// <summary>
     /// Points persistentDataPath into a temp folder of its own (before DataUtil caches it) and
     /// empties that folder, so saved data, PlayerPrefs and cloud saves start blank.
@@ -27,6 +30,7 @@ static class TestHost
         foreach (string file in Directory.GetFiles(root))
             File.Delete(file);
         Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+        Console.SetOut(Log = new StringWriter());
     }
 
     /// <summary>Starts the game on a blank save, as the example does: IntroScene, one frame.</summary>
@@ -37,10 +41,11 @@ static class TestHost
     }
 
     /// <summary>From a blank save with the tutorial done, through the intro to the menu.</summary>
-    public static void Menu()
+    public static void Menu(Action saved = null)
     {
         Fresh();
         DataUtil.SetTutorial(1);
+        if (saved != null) saved();
         Host.Boot();
         Do("wait 2.1", "press Touch Panel", "press Touch Panel", "press Touch Panel", "press Touch Panel", "wait 1");
     }
@@ -55,6 +60,12 @@ static class TestHost
     public static GameObject Get(string name)
     {
         return Engine.Objects.Last(o => o.name == name);
+    }
+
+    /// <summary>The scene's script of that type.</summary>
+    public static T Script<T>() where T : Component
+    {
+        return Engine.Objects.Select(o => o.GetComponent<T>()).Last(c => c != null);
     }
 
     public static string Text(string name)
