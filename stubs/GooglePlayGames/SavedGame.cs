@@ -8,11 +8,8 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
     public enum SavedGameRequestStatus
     {
-        Success = 1,
-        TimeoutError = -1,
-        InternalError = -2,
-        AuthenticationError = -3,
-        BadInputError = -4
+        Success,
+        BadInputError
     }
 
     public enum ConflictResolutionStrategy
@@ -90,14 +87,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
             ConflictResolutionStrategy resolutionStrategy,
             Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            // A single device never writes conflicting copies, so there is nothing to resolve.
-            Engine.NextFrame(() =>
-            {
-                if (string.IsNullOrEmpty(filename) || filename.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-                    callback(SavedGameRequestStatus.BadInputError, null);
-                else
-                    callback(SavedGameRequestStatus.Success, new CloudSavedGameMetadata { Filename = filename });
-            });
+            Engine.NextFrame(() => callback(SavedGameRequestStatus.Success, new CloudSavedGameMetadata { Filename = filename }));
         }
 
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata,
@@ -105,22 +95,9 @@ namespace GooglePlayGames.BasicApi.SavedGame
         {
             Engine.NextFrame(() =>
             {
-                if (!(metadata is CloudSavedGameMetadata opened) || updatedBinaryData == null)
-                {
-                    callback(SavedGameRequestStatus.BadInputError, null);
-                    return;
-                }
-                try
-                {
-                    Directory.CreateDirectory(CloudFolder);
-                    File.WriteAllBytes(SavePath(opened.Filename), updatedBinaryData);
-                }
-                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-                {
-                    Debug.LogWarning("Play Games: cloud write failed: " + e.Message);
-                    callback(SavedGameRequestStatus.InternalError, null);
-                    return;
-                }
+                CloudSavedGameMetadata opened = (CloudSavedGameMetadata)metadata;
+                Directory.CreateDirectory(CloudFolder);
+                File.WriteAllBytes(SavePath(opened.Filename), updatedBinaryData);
                 var written = new CloudSavedGameMetadata
                 {
                     Filename = opened.Filename,
@@ -136,23 +113,11 @@ namespace GooglePlayGames.BasicApi.SavedGame
         {
             Engine.NextFrame(() =>
             {
-                if (!(metadata is CloudSavedGameMetadata opened) || !File.Exists(SavePath(opened.Filename)))
-                {
+                string path = SavePath(metadata.Filename);
+                if (File.Exists(path))
+                    completedCallback(SavedGameRequestStatus.Success, File.ReadAllBytes(path));
+                else
                     completedCallback(SavedGameRequestStatus.BadInputError, null);
-                    return;
-                }
-                byte[] data;
-                try
-                {
-                    data = File.ReadAllBytes(SavePath(opened.Filename));
-                }
-                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-                {
-                    Debug.LogWarning("Play Games: cloud read failed: " + e.Message);
-                    completedCallback(SavedGameRequestStatus.InternalError, null);
-                    return;
-                }
-                completedCallback(SavedGameRequestStatus.Success, data);
             });
         }
     }
