@@ -96,6 +96,10 @@ static class Host
     {
         var s = new StringBuilder();
         foreach (GameObject go in Scene().Where(o => o.transform.parent == null)) Draw(go, 0, s);
+        GarageManager gm = Scene().Select(o => o.GetComponent<GarageManager>()).FirstOrDefault(c => c != null);
+        if (gm != null)
+            s.Append("cars: ").Append(string.Join(", ", gm.Car.Select(c => c.name + (Mathf.Abs(c.transform.position.x) < 85 ? " [centre]" : "")
+                + (c.transform.GetChild(0).GetComponent<Renderer>().material.shader?.name == "Unlit/Color" ? " (grey)" : "")))).Append('\n');
         GameController gc = Scene().Select(o => o.GetComponent<GameController>()).FirstOrDefault(c => c != null);
         if (gc != null && gc.playerObject)
         {
@@ -131,8 +135,10 @@ static class Host
         if (!go.activeSelf) return;
         Text text = go.GetComponent<Text>();
         Toggle toggle = go.GetComponent<Toggle>();
+        Image image = go.GetComponent<Image>();
         if (go.GetComponent<RectTransform>() != null)
             s.Append(new string(' ', depth * 2)).Append(go.name).Append(text != null ? ": " + text.text.Replace("\n", " / ") : "")
+                .Append(image != null && image.rectTransform.sizeDelta.x != 0 ? " width " + image.rectTransform.sizeDelta.x : "")
                 .Append(toggle != null ? (toggle.isOn ? " [on]" : " [off]") : "").Append('\n');
         for (int i = 0; i < go.transform.childCount; i++) Draw(go.transform.GetChild(i).gameObject, depth + 1, s);
     }

@@ -247,9 +247,8 @@ static class Scenes
         gm.kill = Label("Gold", canvas, "");
         gm.CarName = Label("CarName", canvas, "");
         gm.UnLockInfo = UI("UnLockInfo", canvas);
-        gm.Price = Label("Price", gm.UnLockInfo, "");
         gm.LockInfo = UI("LockInfo", canvas, false);
-        gm.InAppCarPriceText = Label("InAppCarPrice", canvas, "");
+        gm.Price = Label("Price", gm.LockInfo, "");
         gm.Gage = UI("Gage", canvas);
         gm.gageImage = new Image[6];
         string[] gauges = { "MinSpeed", "MaxSpeed", "Handing", "Drift", "Living", "Obstacle" };
@@ -259,6 +258,7 @@ static class Scenes
         gm.PlayButton = UI("PlayButton", canvas, false);
         gm.KillPurchaseButton = UI("KillPurchaseButton", canvas, false);
         gm.InAppPurchaseButton = UI("InAppPurchaseButton", canvas, false);
+        gm.InAppCarPriceText = Label("InAppCarPrice", gm.InAppPurchaseButton, "");
         gm.KillLockButton = UI("KillLockButton", canvas, false);
         gm.partical = UI("NewCarParticle", canvas, false);
         gm.InApp = UI("InApp", canvas, false);

@@ -480,7 +480,7 @@ public class GarageManager : MonoBehaviour {
             kill.text = DataUtil.GetTotalGold().ToString();
         } else if (type == "car1" || type == "car2" || type == "car3" || type == "car4" || type == "car5") {
             ButtonEnable(PlayButton);
-            Car[currentIndex].transform.GetChild(0).GetComponent<Renderer>().material.shader = Shader.Find("Mobile/Diffuse");
+            Car[allKeys.IndexOf(carInfo.Key)].transform.GetChild(0).GetComponent<Renderer>().material.shader = Shader.Find("Mobile/Diffuse");
             DataUtil.SetCharactor(carInfo.Key, 1);
 
             UnLockInfo.SetActive(true);
