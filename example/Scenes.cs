@@ -117,7 +117,9 @@ static class Scenes
         plane.AddComponent<MeshRenderer>();
         plane.AddComponent<PlaneManager>();
         Box(plane, new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100));
-        plane.transform.position = new Vector3(0, -1, 0);
+        // Just below the road: a car falling off lands on it as a floor (a fall from much higher
+        // goes more than 0.1 into it in one frame and is pushed out sideways, as by a wall).
+        plane.transform.position = new Vector3(0, -0.3f, 0);
 
         GameObject messages = Make("Messages");
         GameObject speedUp = UI("SpeedUpText", messages, false);
