@@ -56,7 +56,6 @@ namespace UnityEngine
             System.IO.File.WriteAllText(File, JsonSerializer.Serialize(all));
         }
 
-        public static bool HasKey(string key) { return Read().ContainsKey(key); }
         public static string GetString(string key, string defaultValue = "") { string v; return Read().TryGetValue(key, out v) ? v : defaultValue; }
         public static int GetInt(string key, int defaultValue = 0) { string v; return Read().TryGetValue(key, out v) ? int.Parse(v) : defaultValue; }
         public static void SetString(string key, string value) { Write(key, value); }
