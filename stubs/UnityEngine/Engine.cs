@@ -58,23 +58,28 @@ namespace UnityEngine
             Time.deltaTime = FrameTime * Time.timeScale;
             clock += Time.deltaTime;
             if (pendingScene != null) LoadPending();
-            List<MonoBehaviour> all = Behaviours();
-            foreach (MonoBehaviour b in all)
+            foreach (MonoBehaviour b in Behaviours())
                 if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Send(b, "Start"); }
-            foreach (MonoBehaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Send(b, "Update");
+            Broadcast("Update");
             List<Action> due = later;
             later = new List<Action>();
             foreach (Action a in due) Guard(a);
             foreach (Coroutine c in coroutines.ToList()) Step(c);
             DG.Tweening.DOTween.Step(Time.deltaTime);
             Physics.Step(Time.deltaTime);
-            foreach (MonoBehaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Send(b, "LateUpdate");
+            Broadcast("LateUpdate");
             foreach (var d in destroys.Where(d => d.Value <= clock + 1e-6).ToList())
             {
                 destroys.Remove(d);
                 Kill(d.Key);
             }
             Input.pressed = KeyCode.None;
+        }
+
+        /// <summary>Only started, active and enabled behaviours get the per-frame messages.</summary>
+        static void Broadcast(string message)
+        {
+            foreach (MonoBehaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Send(b, message);
         }
 
         static List<MonoBehaviour> Behaviours()

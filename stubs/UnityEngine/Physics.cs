@@ -24,9 +24,9 @@ namespace UnityEngine
         {
             get
             {
-                for (Transform t = transform; t != null; t = t.parent)
-                    if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
-                return null;
+                Rigidbody found = null;
+                for (Transform t = transform; found == null && t != null; t = t.parent) found = t.GetComponent<Rigidbody>();
+                return found;
             }
         }
 
@@ -69,7 +69,8 @@ namespace UnityEngine
         {
             List<Collider> colliders = Engine.objects.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
-            var bodies = colliders.GroupBy(c => c.body).Where(g => g.Key != null).ToList();
+            Dictionary<Collider, Rigidbody> bodyOf = colliders.ToDictionary(c => c, c => c.body);
+            var bodies = colliders.GroupBy(c => bodyOf[c]).Where(g => g.Key != null).ToList();
             foreach (var group in bodies)
             {
                 Rigidbody body = group.Key;
@@ -81,13 +82,14 @@ namespace UnityEngine
                 }
                 foreach (Collider own in group.Where(c => !c.isTrigger))
                     foreach (Collider other in colliders)
-                        if (!other.isTrigger && other.body != body) PushOut(body, own, other);
+                        if (!other.isTrigger && bodyOf[other] != body) PushOut(body, own, other);
             }
+            Dictionary<Collider, Bounds> boxes = colliders.ToDictionary(c => c, c => c.box);
             var now = new HashSet<(Collider, Collider)>();
             foreach (var group in bodies)
                 foreach (Collider own in group)
                     foreach (Collider other in colliders)
-                        if (other.body != group.Key && Overlap(own.box, other.box, -0.001f))
+                        if (bodyOf[other] != group.Key && Overlap(boxes[own], boxes[other], -0.001f))
                             now.Add(own.GetHashCode() < other.GetHashCode() ? (own, other) : (other, own));
             var ended = touching.Where(p => !now.Contains(p)).ToList();
             var began = now.Where(p => !touching.Contains(p)).ToList();
