@@ -7,7 +7,6 @@ using static TestHost;
 public class GarageTests
 {
     static string Shader(string car) { return Get(car).transform.GetChild(0).GetComponent<Renderer>().material.shader?.name; }
-    static bool Shown(string name) { return Get(name).activeInHierarchy; }
 
     [Fact]
     public void GarageSelectsBuysLocksAndPlaysCars()
@@ -26,19 +25,19 @@ public class GarageTests
         Assert.NotEqual("Unlit/Color", Shader("s1"));
         Assert.Equal(-170, Get("ScrollView").transform.localPosition.x);
         Assert.Equal("DART", Text("CarName"));
-        Assert.True(Shown("PlayButton"));
+        Assert.True(Active("PlayButton"));
 
         Do("drag -170", "wait 1");
         Assert.Equal(new[] { "COMET", "600" }, new[] { Text("CarName"), Text("Price") });
         Assert.Equal(new[] { 24f, 48, 24, 48, 48, 144 }, Get("GarageManager").GetComponent<GarageManager>().gageImage.Select(i => i.rectTransform.sizeDelta.x));
-        Assert.True(Shown("KillPurchaseButton") && !Shown("PlayButton"));
+        Assert.True(Active("KillPurchaseButton") && !Active("PlayButton"));
         Do("press KillPuchasePress");
         Assert.Equal(1400, DataUtil.GetTotalGold());
         Assert.Equal("1400", Text("Gold"));
         Assert.Equal(1, DataUtil.GetCharactor("car2"));
         Assert.Equal(2, DataUtil.GetCharactorCount());
         Assert.Contains("CallAndroid_CharacterBuy(Comet)", AndroidJavaObject.Calls);
-        Assert.True(Shown("PlayButton"));
+        Assert.True(Active("PlayButton"));
         Assert.Empty(PlayGamesPlatform.Progress);
 
         DataUtil.SetCharactorCount(19);
@@ -50,10 +49,10 @@ public class GarageTests
         Assert.Equal(500, DataUtil.GetTotalGold());
         Assert.Equal("Not enough gold. Visit the store?", Text("PopupMessage"));
         Do("press PopupRightButtonPress");
-        Assert.True(Shown("InApp") && !Shown("Popup"));
+        Assert.True(Active("InApp") && !Active("Popup"));
 
         Do("drag -170", "wait 1");
-        Assert.True(Shown("KillLockButton"));
+        Assert.True(Active("KillLockButton"));
         Do("press KillLockPress");
         Assert.Equal("Kestrel must be bought first.", Text("PopupMessage"));
 
@@ -82,7 +81,7 @@ public class GarageTests
 
         Do("drag -170", "wait 1", "drag -3060", "wait 1");
         Assert.Equal(new[] { "PHANTOM", "g" }, new[] { Text("CarName"), Text("InAppCarPrice") });
-        Assert.True(Shown("InAppPurchaseButton"));
+        Assert.True(Active("InAppPurchaseButton"));
         Do("press InAppPurchasePress", "press InAppItemPress crush1", "wait 1");
         Assert.Equal(new[] { "CallAndroid_Purchase(car2)", "CallAndroid_Purchase(crush1)" }, AndroidJavaObject.Calls.Where(c => c.StartsWith("CallAndroid_Purchase")));
         Assert.Equal(0, DataUtil.GetTotalGold());
@@ -95,7 +94,7 @@ public class GarageTests
         Assert.Equal("54750", Text("Gold"));
         Assert.Equal(1, DataUtil.GetCharactor("s2"));
         Assert.Equal("Unlit/Color", Shader("car1"));
-        Assert.True(Shown("PlayButton"));
+        Assert.True(Active("PlayButton"));
         Assert.Equal(1, DataUtil.GetAds());
         Assert.Equal("Purchase complete.", Text("PopupMessage"));
         apm.SendMessage("CallUnity_PurchaseSuccess", "gems");

@@ -5,11 +5,10 @@ using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 public class MenuTests
 {
-    static bool Active(string name) { return TestHost.Get(name).activeInHierarchy; }
-    static string Lang(string key) { return LanguageManager.Instance.GetTextValue(key); }
 
     [Fact]
     public void IntroSignsInSetsUpAndSlidesToTheTutorialThenTheGame()

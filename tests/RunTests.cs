@@ -2,14 +2,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GooglePlayGames;
-using SmartLocalization;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 public class RunTests
 {
-    static bool Active(string name) { return TestHost.Get(name).activeInHierarchy; }
-    static string L(string key) { return LanguageManager.Instance.GetTextValue(key); }
 
     static GroundManager Tile(int n) { return Host.Tiles().First(t => t.name == n.ToString()); }
 
@@ -129,7 +127,7 @@ public class RunTests
         TestHost.Do("wait 1.1");
         Assert.True(Active("EndPopup") && Active("ScorePanel"));
         Assert.NotNull(TestHost.Get("ShareImage").GetComponent<UnityEngine.UI.Image>().overrideSprite);
-        Assert.Equal(L("Distance") + ":15\n" + L("Crush") + ":2\n" + L("MaxCombo") + ":2", TestHost.Text("ScoreCard"));
+        Assert.Equal(Lang("Distance") + ":15\n" + Lang("Crush") + ":2\n" + Lang("MaxCombo") + ":2", TestHost.Text("ScoreCard"));
         string file = PlayerPrefs.GetString("file");
         Assert.True(file == Application.persistentDataPath + "/screenshot.png" && File.Exists(file));
 
@@ -177,7 +175,7 @@ public class RunTests
             else Engine.Frame();
         }
         Assert.Equal(new[] { 11, 14, 17, 20, 23, 27, -38, -43, -48, -53 }, stops);
-        Assert.Equal(new[] { "" }.Concat(Enumerable.Range(1, 9).Select(i => L("TutorialMessage" + i))), texts);
+        Assert.Equal(new[] { "" }.Concat(Enumerable.Range(1, 9).Select(i => Lang("TutorialMessage" + i))), texts);
         Assert.True(!gc.gameOver && DataUtil.GetTutorial() == 1);
         TestHost.Do("wait 1");
         Assert.True(!TestHost.Script<GameController>().isTutorial && Active("MainMenu"));

@@ -68,6 +68,17 @@ static class TestHost
         return Engine.Objects.Select(o => o.GetComponent<T>()).Last(c => c != null);
     }
 
+    public static bool Active(string name)
+    {
+        return Get(name).activeInHierarchy;
+    }
+
+    /// <summary>The English text of a key, as the game shows it.</summary>
+    public static string Lang(string key)
+    {
+        return SmartLocalization.LanguageManager.Instance.GetTextValue(key);
+    }
+
     public static string Text(string name)
     {
         return Get(name).GetComponent<UnityEngine.UI.Text>().text;
