@@ -27,6 +27,9 @@ static class Program
 
 static class Host
 {
+    /// <summary>Purchase grants: only the billing service sends them, and it never pays here.</summary>
+    static readonly string[] Unpaid = { "CallUnity_PurchaseSuccess", "InAppSuccess" };
+
     /// <summary>Starts the game as the player does: IntroScene first, one frame run.</summary>
     public static void Boot(string scene = "IntroScene")
     {
@@ -42,6 +45,11 @@ static class Host
         string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         string arg = words.Length > 1 ? words[1].Trim() : null;
+        if ((words[0] == "send" || words[0] == "press") && arg != null && Unpaid.Contains(arg.Split(' ')[0]))
+        {
+            Console.WriteLine("refused: billing does not pay here, so no purchase is granted");
+            return;
+        }
         switch (words[0])
         {
             case "look": Console.Write(Look()); return;

@@ -21,8 +21,8 @@ static class Scenes
     public static void Register()
     {
         Engine.scenes["IntroScene"] = Intro;
-        Engine.scenes["GameScene"] = Game;
-        Engine.scenes["TutorialScene"] = Game;
+        Engine.scenes["GameScene"] = () => Game(false);
+        Engine.scenes["TutorialScene"] = () => Game(true);
         Engine.scenes["GarageScene"] = Garage;
         if (pool != null) return;
         GDEDataManager.Init("gde_data_enc", true);
@@ -104,7 +104,7 @@ static class Scenes
         intro.apm = apm;
     }
 
-    static void Game()
+    static void Game(bool tutorial)
     {
         AndroidPluginManager apm = Apm();
         Make("Pooling").AddComponent<PoolingSystem>().prefabs = pool;
@@ -127,7 +127,7 @@ static class Scenes
         GameObject comboBreak = Label("ComboBreakText", messages, "COMBO BREAK", false).gameObject;
         GameObject killMultiple = Label("KillMultipleText", messages, "", false).gameObject;
 
-        GameObject mainUI = UI("MainUI", null);
+        GameObject mainUI = UI("MainUI", null, !tutorial);
         GameObject menu = UI("MainMenu", mainUI);
         RectTransform touch = Label("Touch", menu, "").GetComponent<RectTransform>();
         touch.gameObject.AddComponent<LocalizedText>().localizedKey = "Start";
