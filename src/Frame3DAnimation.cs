@@ -119,9 +119,8 @@ public class Frame3DAnimation : MonoBehaviour {
 
         if (RandomStartFrame)
         {
-            // The int Random.Range excludes its upper bound, so the last frame is never picked;
-            // with one frame this gives Range(0,0), which returns 0.
-            CurrentFrame = Random.Range(0, NumFrames - 1);
+            // The int Random.Range excludes its upper bound, so any frame can be picked.
+            CurrentFrame = Random.Range(0, NumFrames);
         }
         else
         {

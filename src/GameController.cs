@@ -278,6 +278,8 @@ public class GameController : MonoBehaviour
 						}
 						changeObject.transform.parent = poolingSystem.transform;
 						changeObject.gameObject.DestroyAPS ();
+						// Reparenting moved the next child into index i.
+						i--;
 					}
 				}
 				groundArrayList.RemoveAt (0);
@@ -649,6 +651,7 @@ public class GameController : MonoBehaviour
 				GameObject destroyObject =item.transform.GetChild (i).gameObject;
 				destroyObject.transform.parent = poolingSystem.transform;
 				destroyObject.DestroyAPS ();
+				i--;
 			}
 		}
 		return item;

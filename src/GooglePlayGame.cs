@@ -298,6 +298,7 @@ public class GooglePlayGame : MonoBehaviour
         else
         {
             Debug.LogWarning("Error selecting save game: " + status);
+            SavedGameLoaded(status, null);
         }
     }
 
@@ -334,6 +335,11 @@ public class GooglePlayGame : MonoBehaviour
         else
         {
             Debug.LogWarning("Error opening game: " + status);
+            // Hides the loading overlay and shows the failure, as a failed write or read does.
+            if (mSaving)
+                SavedGameWritten(status, game);
+            else
+                SavedGameLoaded(status, null);
         }
     }
 

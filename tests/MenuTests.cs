@@ -1,6 +1,7 @@
 using System.Linq;
 using DarkTonic.MasterAudio;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi.SavedGame;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -109,6 +110,15 @@ public class MenuTests
         TestHost.Do("press PopupCancelPress", "wait 0.1");
         Assert.NotSame(before, TestHost.Script<GameController>());
         Assert.Equal("640", TestHost.Text("Gold"));
+
+        // With no network the open fails: the loading overlay goes and the failure shows.
+        CloudSavedGameClient.Offline = true;
+        TestHost.Do("wait 1.5", "press SavePress", "press PopupRightPress", "wait 0.5");
+        Assert.False(Active("Loading"));
+        Assert.Equal(Lang("PopUpSaveFailMessage"), TestHost.Text("PopupMessage"));
+        TestHost.Do("press PopupCancelPress", "press LoadPress", "press PopupRightPress", "wait 0.5");
+        Assert.False(Active("Loading"));
+        Assert.Equal(Lang("PopUpLoadFailMessage"), TestHost.Text("PopupMessage"));
     }
 
     [Fact]

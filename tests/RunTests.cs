@@ -40,15 +40,18 @@ public class RunTests
         Near(new Vector3(-5, 10, -5), TestHost.Get("Main Camera").transform.localPosition);
         Assert.DoesNotContain(Engine.Objects, o => o.name == "MainMenu");
 
-        // Past three bends and the first speed-up, settled on a straight tile in a lane.
+        // Past three bends and the first speed-up, settled on a straight tile in a lane. A recycled
+        // tile keeps only its road: obstacles, pedestrians and scenery go back to the pool.
+        bool leftOnRecycled = false;
         Steer.Run(40, () =>
         {
+            leftOnRecycled |= Engine.Objects.Any(o => o.GetComponent<GroundManager>() != null && !o.activeSelf && o.transform.childCount > 1);
             Transform t = Tile(gc.currentGroundCount).transform;
             float across = Transform.Turn(-t.yaw, car.position - t.position).x;
             return Steer.Bends >= 3 && gc.currentGroundCount > 54 && t.GetChild(0).name == "ground" && Mathf.Abs(Mathf.Abs(across) - 0.4f) < 0.01f
                 && Mathf.Abs(Mathf.DeltaAngle(car.localEulerAngles.y, t.GetComponent<GroundManager>().groundDirection)) < 0.01f;
         });
-        Assert.True(!gc.gameOver && Steer.Bends >= 3 && gc.speedLevel == 2 && gc.SpeedUpText.activeSelf);
+        Assert.True(!gc.gameOver && !leftOnRecycled && Steer.Bends >= 3 && gc.speedLevel == 2 && gc.SpeedUpText.activeSelf);
         Assert.Equal(3.25f + 0.25f, gc.SpeedMin, 3);
         Assert.Equal((gc.currentGroundCount - 3).ToString(), gc.scoreText.text);
 

@@ -31,6 +31,7 @@ static class TestHost
             File.Delete(file);
         Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
         Console.SetOut(Log = new StringWriter());
+        GooglePlayGames.BasicApi.SavedGame.CloudSavedGameClient.Offline = false;
     }
 
     /// <summary>Starts the game on a blank save, as the example does: IntroScene, one frame.</summary>

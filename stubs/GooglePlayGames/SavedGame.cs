@@ -9,7 +9,8 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public enum SavedGameRequestStatus
     {
         Success,
-        BadInputError
+        BadInputError,
+        TimeoutError
     }
 
     public enum ConflictResolutionStrategy
@@ -83,11 +84,15 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         public static string SavePath(string filename) => Path.Combine(CloudFolder, filename);
 
+        /// <summary>No network: every open answers a failure. Only a test sets it.</summary>
+        public static bool Offline;
+
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source,
             ConflictResolutionStrategy resolutionStrategy,
             Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            Engine.NextFrame(() => callback(SavedGameRequestStatus.Success, new CloudSavedGameMetadata { Filename = filename }));
+            Engine.NextFrame(() => callback(Offline ? SavedGameRequestStatus.TimeoutError : SavedGameRequestStatus.Success,
+                new CloudSavedGameMetadata { Filename = filename }));
         }
 
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata,
