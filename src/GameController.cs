@@ -106,32 +106,32 @@ public class GameController : MonoBehaviour
 		// Each car stat becomes a tuning value. For example, MaxSpeed 8 gives 3 + 0.25*8 = 5, and
 		// MinSpeed 4 gives 4, so SpeedAdd is 1.
 		float levelValue = (0.25f);
-		SpeedMax = 3 + levelValue * carInfo.MaxSpeed;
-		SpeedMin = 3 + levelValue * carInfo.MinSpeed;
+		SpeedMax = Constants.SpeedMin + levelValue * carInfo.MaxSpeed;
+		SpeedMin = Constants.SpeedMin + levelValue * carInfo.MinSpeed;
 		SpeedAdd = SpeedMax - SpeedMin;
 
-		levelValue = (0.7f/8f);
+		levelValue = (0.7f/Constants.LevelCount);
 		// Higher Handing shortens the lane change: with Handing 8, 0.8 - 0.0875*8 = 0.1 seconds.
-		CrossSec = 0.8f - levelValue * carInfo.Handing;
+		CrossSec = Constants.CrossSecMin - levelValue * carInfo.Handing;
 		Debug.Log ("CrossSec:"+SpeedAdd+CrossSec+" levelValue :"+levelValue +" carInfo.Handing:"+carInfo.Handing + " DataUtil.GetSelectCar ():"+DataUtil.GetSelectCar () );
 
-		levelValue = (0.4f/8f);
-		TurnSec = 0.5f - levelValue * carInfo.Drift;
+		levelValue = (0.4f/Constants.LevelCount);
+		TurnSec = Constants.TurnSecMin - levelValue * carInfo.Drift;
 
-		levelValue = (0.2f/8f);
-		TurnAfterSec = 0.4f - levelValue * carInfo.Drift;
+		levelValue = (0.2f/Constants.LevelCount);
+		TurnAfterSec = Constants.TurnAfterSecMin - levelValue * carInfo.Drift;
 
-		levelValue = (4f/8f);
+		levelValue = (4f/Constants.LevelCount);
 		// With Drift 8, TurnSec is 0.1, TurnAfterSec is 0.2 and TurnSpeed is 0.
-		TurnSpeed = 4f - levelValue * carInfo.Drift;
+		TurnSpeed = Constants.TurnSpeedMin - levelValue * carInfo.Drift;
 
 		// RoundToInt(1.25) is 1, so Living = 11 - stat; stat 8 gives 3, meaning a 1-in-3
 		// pedestrian chance per eligible tile. The same rule applies to Obstacle.
-		int levelStep = Mathf.RoundToInt (10f/8f);
-		Living = 11 - (levelStep * carInfo.Living);
+		int levelStep = Mathf.RoundToInt (10f/Constants.LevelCount);
+		Living = Constants.LivingMax - (levelStep * carInfo.Living);
 
-		levelStep = Mathf.RoundToInt (10f/8f);
-		Obstacle = 11 - (levelStep * carInfo.Obstacle);
+		levelStep = Mathf.RoundToInt (10f/Constants.LevelCount);
+		Obstacle = Constants.ObstacleMax - (levelStep * carInfo.Obstacle);
 
 
 		HumanFragmets = carInfo.HumanFragment;
@@ -219,7 +219,7 @@ public class GameController : MonoBehaviour
 		string selectCharactor = DataUtil.GetSelectCar ();
 		// The car prefab name is the same key used for the car data lookup in BalanceValue.
 		playerObject = Instantiate (Resources.Load<GameObject> ("Prefabs/" + selectCharactor)).transform;
-		playerObject.localPosition = new Vector3 (-0.4f, 0, 0);
+		playerObject.localPosition = new Vector3 (-Constants.WidthMargin, 0, 0);
 		ExploderObject eo = playerObject.gameObject.AddComponent<ExploderObject> ();
 		eo.FragmentPoolSize = 5;
 		eo.Radius = 0.3f;
@@ -249,7 +249,7 @@ public class GameController : MonoBehaviour
 		if (groundArrayList.Count != 0) {
 			// Keeps a buffer of up to 30 tiles; a new coroutine is started every frame while below
 			// it, so several can be in flight at once and each one adds a single tile.
-			if (groundArrayList.Count < 30) {
+			if (groundArrayList.Count < Constants.ForwardLimit) {
 				if (isTutorial) {
 					StartCoroutine (CreateGroudTutorial ());
 				} else {
@@ -260,7 +260,7 @@ public class GameController : MonoBehaviour
 			// A tile is recycled only once the car is more than 10 tiles past it; tile names hold
 			// their groundCount, so int.Parse here relies on every tile being named when it is
 			// built.
-			if (currentGroundCount > int.Parse (go.name) + 10) {
+			if (currentGroundCount > int.Parse (go.name) + Constants.BackLimit) {
 				for (int i = 0; i < go.transform.childCount; i++) {
 					// The road meshes themselves stay on the tile; every other child (obstacle,
 					// human, building, scenery) goes back to the pool on its own, reparented first
@@ -444,7 +444,7 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	private void TutorialControllPress(){
 		MasterAudio.SetBusVolumeByName ("EngineBG", 1);
-		SpeedMin = 3f;
+		SpeedMin = Constants.SpeedMin;
 		TutorialControllMode (1);
 	}
 	/// <summary>
@@ -623,13 +623,13 @@ public class GameController : MonoBehaviour
 			currentCharacterDirection = 0;
 		} else if (currentDirection == 90) {
 			item = poolingSystem.InstantiateAPS (itemType, new Vector3 (
-				currentGround.transform.localPosition.x + 1.4f,
+				currentGround.transform.localPosition.x + Constants.GroundWidth,
 				currentGround.transform.localPosition.y,
 				currentGround.transform.localPosition.z
 			), Quaternion.Euler (new Vector3 (0, currentDirection, 0)));
 		} else if (currentDirection == 270) {
 			item = poolingSystem.InstantiateAPS (itemType, new Vector3 (
-				currentGround.transform.localPosition.x - 1.4f,
+				currentGround.transform.localPosition.x - Constants.GroundWidth,
 				currentGround.transform.localPosition.y,
 				currentGround.transform.localPosition.z
 			), Quaternion.Euler (new Vector3 (0, currentDirection, 0)));
@@ -637,13 +637,13 @@ public class GameController : MonoBehaviour
 			item = poolingSystem.InstantiateAPS (itemType, new Vector3 (
 				currentGround.transform.localPosition.x,
 				currentGround.transform.localPosition.y,
-				currentGround.transform.localPosition.z + 1.4f
+				currentGround.transform.localPosition.z + Constants.GroundWidth
 			), Quaternion.Euler (new Vector3 (0, currentDirection, 0)));
 		} else if (currentDirection == 180) {
 			item = poolingSystem.InstantiateAPS (itemType, new Vector3 (
 				currentGround.transform.localPosition.x,
 				currentGround.transform.localPosition.y,
-				currentGround.transform.localPosition.z - 1.4f
+				currentGround.transform.localPosition.z - Constants.GroundWidth
 			), Quaternion.Euler (new Vector3 (0, currentDirection, 0)));
 		}
 		for (int i = 0; i < item.transform.childCount; i++) {
@@ -758,9 +758,9 @@ public class GameController : MonoBehaviour
 		float x = 0;
 		// rand 1 and 3 use the left lane (-0.4), while 2 and 4 use the right lane (0.4).
 		if (rand == 1 || rand ==3 ) {
-			x = -0.4f;
+			x = -Constants.WidthMargin;
 		} else if (rand == 2 || rand ==4) {
-			x = 0.4f;
+			x = Constants.WidthMargin;
 		}
 		if (rand == 1 || rand == 2) {
 			GameObject obstacle = poolingSystem.InstantiateAPS ("obstacle"+obstacleKind.ToString ());
@@ -842,7 +842,7 @@ public class GameController : MonoBehaviour
 		if (groundCount == 4) {
 			GameObject human = poolingSystem.InstantiateAPS ("human1");
 			human.transform.parent = item.transform;
-			human.transform.localPosition = new Vector3 (-0.4f, 0, 0);
+			human.transform.localPosition = new Vector3 (-Constants.WidthMargin, 0, 0);
 			human.transform.localRotation = Quaternion.Euler (new Vector3 (0, 180, 0));
 		}
 
@@ -851,9 +851,9 @@ public class GameController : MonoBehaviour
 			int rand = UnityEngine.Random.Range (0, Obstacle);
 			float x;
 			if (UnityEngine.Random.Range (0, 2) == 0) {
-				x = 0.4f;
+				x = Constants.WidthMargin;
 			} else {
-				x = -0.4f;
+				x = -Constants.WidthMargin;
 			}
 			if (rand == 0 && !isChangeGround) {
 				// continueObstacle alternates between -1 and 0, so after one obstacle the next

@@ -24,7 +24,7 @@ public class Player : MonoBehaviour {
     /// Target lane position for the cross tweens; each newly reached ground tile shifts it 1.4
     /// units along that tile's direction, so it tracks the road as the car advances.
     /// </summary>
-    internal Vector3 addPosition = new Vector3(0, 0, -1.4f);
+    internal Vector3 addPosition = new Vector3(0, 0, -Constants.GroundWidth);
     /// <summary>
     /// Highest ground tile number reached so far; a tile only scores once, when its number exceeds
     /// this.
@@ -196,7 +196,7 @@ public class Player : MonoBehaviour {
 
         if(direction == false)
         {
-            x = -0.4f;
+            x = -Constants.WidthMargin;
             y = -20;
             z = -10;
             zHandle = 30;
@@ -204,7 +204,7 @@ public class Player : MonoBehaviour {
         }
         else
         {
-            x = 0.4f;
+            x = Constants.WidthMargin;
             y = 20;
             z = 10;
             zHandle = -30;
@@ -293,19 +293,19 @@ public class Player : MonoBehaviour {
             {
                 if (ground.GetComponent<GroundManager>().groundDirection == 0)
                 {
-                    addPosition.z += 1.4f;
+                    addPosition.z += Constants.GroundWidth;
                 }
                 else if (ground.GetComponent<GroundManager>().groundDirection == 90)
                 {
-                    addPosition.x += 1.4f;
+                    addPosition.x += Constants.GroundWidth;
                 }
                 else if (ground.GetComponent<GroundManager>().groundDirection == 180)
                 {
-                    addPosition.z -= 1.4f;
+                    addPosition.z -= Constants.GroundWidth;
                 }
                 else if (ground.GetComponent<GroundManager>().groundDirection == 270)
                 {
-                    addPosition.x -= 1.4f;
+                    addPosition.x -= Constants.GroundWidth;
                 }
 
                 // The score trails the tile number by 3, so the first tiles give 0 or less.
@@ -357,19 +357,19 @@ public class Player : MonoBehaviour {
             {
                 if (ground.GetComponent<GroundManager>().groundDirection == 0)
                 {
-                    addPosition.z += 1.4f;
+                    addPosition.z += Constants.GroundWidth;
                 }
                 else if (ground.GetComponent<GroundManager>().groundDirection == 90)
                 {
-                    addPosition.x += 1.4f;
+                    addPosition.x += Constants.GroundWidth;
                 }
                 else if (ground.GetComponent<GroundManager>().groundDirection == 180)
                 {
-                    addPosition.z -= 1.4f;
+                    addPosition.z -= Constants.GroundWidth;
                 }
                 else if (ground.GetComponent<GroundManager>().groundDirection == 270)
                 {
-                    addPosition.x -= 1.4f;
+                    addPosition.x -= Constants.GroundWidth;
                 }
 
                 int tempGroundcount = int.Parse(ground.name) - 3;

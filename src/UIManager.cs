@@ -84,8 +84,7 @@ public class UIManager : MonoBehaviour {
 		score.text = DataUtil.GetScore ().ToString();
 		kill.text = DataUtil.GetTotalGold ().ToString ();
 
-        // The 200 shown here must match the gold that RewordCrush adds.
-        AdFree.text = 200.ToString() + " " + languageManager.GetTextValue("ADFree");
+        AdFree.text = Constants.AdFree.ToString() + " " + languageManager.GetTextValue("ADFree");
 
         // Runs until the ad panel's parent is deactivated, and is not restarted here.
         StartCoroutine(AdTimeCheck());
@@ -425,7 +424,7 @@ public class UIManager : MonoBehaviour {
 
 	/// <summary>
 	/// Stores the view time before building the countdown text, so the first value is the full
-	/// term. Then it grants 200 gold.
+	/// term. Then it grants Constants.AdFree gold.
 	/// </summary>
 	public IEnumerator RewordCrush(){
 
@@ -435,11 +434,11 @@ public class UIManager : MonoBehaviour {
         AdFree.rectTransform.parent.gameObject.SetActive(false);
         AdFreeSec.rectTransform.parent.gameObject.SetActive(true);
 
-        GameObject particle = (GameObject)Instantiate (Resources.Load<GameObject> ("Prefabs/giftParticle"));
+        GameObject particle = Instantiate (Resources.Load<GameObject> ("Prefabs/giftParticle"));
 		particle.transform.SetParent (this.transform);
         // Elapsed time is near zero here, so this shows about adTerm/1000, e.g. 300 SEC.
         AdFreeSec.text = languageManager.GetTextValue("ADFreeSec") +" "+ ((adTerm/(1000)) - ((CurrentTimeMillis() - DataUtil.GetAdViewTime()) / 1000)).ToString() + " SEC";
-		DataUtil.SetTotalGold (DataUtil.GetTotalGold () + 200);
+		DataUtil.SetTotalGold (DataUtil.GetTotalGold () + Constants.AdFree);
         kill.text = DataUtil.GetTotalGold().ToString();
 		yield return null;
 	}
