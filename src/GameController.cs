@@ -489,8 +489,7 @@ public class GameController : MonoBehaviour
 		ScorePanel.gameObject.SetActive (true);
 
 		int imageSize = Screen.height - 200;
-		string fileName = string.Empty;
-		fileName = Application.persistentDataPath + "/screenshot.png";
+		string fileName = Application.persistentDataPath + "/screenshot.png";
 		snapShot.CaptureAndSaveAtPath (Screen.width / 2 - imageSize / 2, Screen.height / 2 - imageSize / 2, imageSize, imageSize, fileName);
 		snapShot.GetScreenShot (Screen.width / 2 - imageSize / 2, Screen.height / 2 - imageSize / 2, imageSize, imageSize);
 		 
@@ -825,7 +824,7 @@ public class GameController : MonoBehaviour
 
 		// A turn tile needs a coin flip, no turn on the previous tile, and at least 7 straight
 		// tiles since the last turn.
-		bool isChangeGround = UnityEngine.Random.Range (0, 2) == 0 && preDirection == -1 && straightCount >= 7 ? true : false;
+		bool isChangeGround = UnityEngine.Random.Range (0, 2) == 0 && preDirection == -1 && straightCount >= 7;
 
 
 		GameObject item = null;
